@@ -85,6 +85,7 @@ namespace Zune.HD.Engine
             resContent = new ResourceContentManager(game.Services, EngineResources.ResourceManager);
             TextureManager.Initialize();
             SceneManager.Initialize();
+            InputManager.Initialize();
 
             // Loads the font from embedded resources, not from the game's content folder.
             debFont = resContent.Load<SpriteFont>("DebugFontZune");

@@ -29,6 +29,7 @@ namespace Zune.HD.Engine
         public static void Initialize()
         {
             scenes = new Dictionary<string, Scene>();
+            active = "Empty";
             scenes.Add("Empty", new Scene());
         }
 
