@@ -6,9 +6,8 @@ namespace Zune.HD.Engine
     {
         public static void Write(string content)
         {
-            // The content is appended to the format string, so a brace inside it makes
-            // string.Format throw.
-            System.Diagnostics.Debug.WriteLine(string.Format("{0}{1}{2} : " + content, "[", DateTime.Now, "]"));
+            // The content is passed as an argument, so a brace inside it is written as it is.
+            System.Diagnostics.Debug.WriteLine(string.Format("{0}{1}{2} : {3}", "[", DateTime.Now, "]", content));
         }
     }
 }

@@ -131,11 +131,9 @@ namespace Zune.HD.Engine
         /// <param name="position">Start position in scene.</param>
         public Node(string texture, Vector2 position)
         {
-            Texture = texture;
-            // This sets the field directly, so the rectangle keeps the position it had when the
-            // texture was set. The new position shows only after Position or Scale is next
-            // assigned.
+            // The position is set first, so the rectangle that the texture builds holds it.
             pos = position;
+            Texture = texture;
         }
 
         /// <summary>

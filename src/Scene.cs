@@ -142,11 +142,11 @@ namespace Zune.HD.Engine
 
         public void RenameNode(string current, string newz)
         {
-            // Throws if current is missing. If newz already exists, the node has already been
-            // removed by then and is lost.
+            // Throws if current is missing. If newz already exists, Add throws before the node is
+            // removed, so it stays under its current name.
             Node c = nodes[current];
-            nodes.Remove(current);
             nodes.Add(newz, c);
+            nodes.Remove(current);
         }
 
         /// <summary>

@@ -51,9 +51,8 @@ namespace Zune.HD.Engine
                 t.Position = tl.Position;
                 t.ID = tl.Id;
                 t.Pressure = tl.Pressure;
-                // True for any state except Released, so it is also true for touches that have
-                // moved, not only for new ones.
-                t.NewTouch = (tl.State != TouchLocationState.Released);
+                // True only in the frame the finger is pressed, not while it moves or is released.
+                t.NewTouch = (tl.State == TouchLocationState.Pressed);
 
                 n.Add(t);
             }
