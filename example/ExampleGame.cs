@@ -44,19 +44,16 @@ namespace Zune.HD.Engine.Example
             Scene scene = new Scene();
             SceneManager.AddScene("main", scene);
 
-            Node small = new Node("blank");
-            small.Position = new Vector2(30, 100);
+            Node small = new Node("blank", new Vector2(30, 100));
             small.DrawColor = Color.Red;
             scene.AddNode("small", small);
 
-            Node big = new Node("blank");
-            big.Position = new Vector2(80, 100);
+            Node big = new Node("blank", new Vector2(80, 100));
             big.Scale = 4;
             big.DrawColor = Color.CornflowerBlue;
             scene.AddNode("big", big);
 
-            Node turned = new Node("blank");
-            turned.Position = new Vector2(60, 300);
+            Node turned = new Node("blank", new Vector2(60, 300));
             turned.Scale = 3;
             turned.Origin = new Vector2(8, 8);
             turned.Rotation = 0.5f;
