@@ -99,6 +99,7 @@ namespace Zune.HD.Engine
             // Disposes the content manager, which also unloads every texture held by
             // TextureManager.
             content.Dispose();
+            resContent.Dispose();
             device.Dispose();
             sBatch.Dispose();
         }
