@@ -142,11 +142,17 @@ namespace Zune.HD.Engine
 
         public void RenameNode(string current, string newz)
         {
-            // Throws if current is missing. If newz already exists, Add throws before the node is
-            // removed, so it stays under its current name.
+            // Throws if current is missing. Renaming to its own name changes nothing. If newz
+            // already exists, Add throws before the node is removed, so it stays under its current
+            // name.
             Node c = nodes[current];
+            if (newz == current)
+                return;
             nodes.Add(newz, c);
             nodes.Remove(current);
+            c.addedAs = newz;
+            if (lastAddedNode == current)
+                lastAddedNode = newz;
         }
 
         /// <summary>

@@ -224,6 +224,8 @@ namespace Zune.HD.Engine.Tests
                 Assert.Same(counting, scene.LastAddedNode);
 
                 placed.NameInScene = "b";
+                // Renaming to its own name is no clash.
+                placed.NameInScene = "b";
                 Assert.Same(placed, scene.Nodes["b"]);
                 Assert.Throws<ArgumentException>(() => placed.NameInScene = "a0");
                 Assert.Equal("b", placed.NameInScene);
