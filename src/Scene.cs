@@ -213,7 +213,8 @@ namespace Zune.HD.Engine
             // scene empty.
             nodes.Clear();
 
-            FileStream fs = new FileStream(path, FileMode.Open);
+            // Disposed when the method ends, also when a read throws, so the file is not left open.
+            using FileStream fs = new FileStream(path, FileMode.Open);
             BinaryReader br = new BinaryReader(fs);
             int nodecount = br.ReadInt32();
 
