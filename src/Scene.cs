@@ -140,19 +140,19 @@ namespace Zune.HD.Engine
             lastAddedNode = cname;
         }
 
-        public void RenameNode(string current, string newz)
+        public void RenameNode(string current, string newName)
         {
-            // Throws if current is missing. Renaming to its own name changes nothing. If newz
+            // Throws if current is missing. Renaming to its own name changes nothing. If newName
             // already exists, Add throws before the node is removed, so it stays under its current
             // name.
             Node c = nodes[current];
-            if (newz == current)
+            if (newName == current)
                 return;
-            nodes.Add(newz, c);
+            nodes.Add(newName, c);
             nodes.Remove(current);
-            c.addedAs = newz;
+            c.addedAs = newName;
             if (lastAddedNode == current)
-                lastAddedNode = newz;
+                lastAddedNode = newName;
         }
 
         /// <summary>
