@@ -12,7 +12,7 @@ namespace Zune.HD.Engine
         internal string addedAs = "";
         internal string inScene = "";
         private Texture2D texture;
-        private string sText;
+        private string textureName;
         private Rectangle rectangle;
         private Vector2 pos = Vector2.Zero;
         private float scale = 1;
@@ -26,12 +26,12 @@ namespace Zune.HD.Engine
         /// </summary>
         public string Texture
         {
-            get { return sText; }
+            get { return textureName; }
             set
             {
                 // Throws if the texture was not registered with TextureManager first.
                 texture = TextureManager.GetTexture(value);
-                sText = value;
+                textureName = value;
                 // The rectangle depends on the texture size, so it must be rebuilt when the
                 // texture changes.
                 CreateRectangle();

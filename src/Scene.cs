@@ -219,7 +219,7 @@ namespace Zune.HD.Engine
             int nodecount = br.ReadInt32();
 
             List<string> names = new List<string>();
-            List<string> texts = new List<string>();
+            List<string> textureNames = new List<string>();
             List<float> scales = new List<float>();
             List<int> posx = new List<int>();
             List<int> posy = new List<int>();
@@ -231,7 +231,7 @@ namespace Zune.HD.Engine
 
             for (int i = 0; i < nodecount; i++)
             {
-                texts.Add(br.ReadString());
+                textureNames.Add(br.ReadString());
             }
 
             for (int i = 0; i < nodecount; i++)
@@ -257,20 +257,20 @@ namespace Zune.HD.Engine
             Date = date;
             CreatorsName = creator;
 
-            List<Microsoft.Xna.Framework.Vector2> poss = new List<Microsoft.Xna.Framework.Vector2>();
+            List<Microsoft.Xna.Framework.Vector2> positions = new List<Microsoft.Xna.Framework.Vector2>();
 
             for (int i = 0; i < nodecount; i++)
             {
-                poss.Add(new Microsoft.Xna.Framework.Vector2(posx[i], posy[i]));
+                positions.Add(new Microsoft.Xna.Framework.Vector2(posx[i], posy[i]));
             }
 
             for (int i = 0; i < nodecount; i++)
             {
                 string nm = names[i];
                 // The textures must already be in TextureManager, or building the node throws.
-                Node n = new Node(texts[i]);
+                Node n = new Node(textureNames[i]);
 
-                n.Position = poss[i];
+                n.Position = positions[i];
                 n.Scale = scales[i];
 
                 // AddNode may give the node a suffixed name if the name is already taken.

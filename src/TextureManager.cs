@@ -6,11 +6,11 @@ namespace Zune.HD.Engine
 {
     public static class TextureManager
     {
-        private static Dictionary<string, Texture2D> texts;
+        private static Dictionary<string, Texture2D> textures;
 
         public static void Initialize()
         {
-            texts = new Dictionary<string, Texture2D>();
+            textures = new Dictionary<string, Texture2D>();
         }
 
         /// <summary>
@@ -18,18 +18,18 @@ namespace Zune.HD.Engine
         /// </summary>
         public static void AddTexture(string name, Texture2D texture)
         {
-            if (!texts.ContainsKey(name))
-                texts.Add(name, texture);
+            if (!textures.ContainsKey(name))
+                textures.Add(name, texture);
             else Logger.Write("Warning : Texture already loaded.");
         }
 
         public static void AddTexture(string name, string assetPath)
         {
-            if (!texts.ContainsKey(name))
+            if (!textures.ContainsKey(name))
             {
                 // The texture is loaded only for a new name, so a repeated name does not load the
                 // asset again.
-                texts.Add(name, Engine.ContentManager.Load<Texture2D>(assetPath));
+                textures.Add(name, Engine.ContentManager.Load<Texture2D>(assetPath));
             }
             else
             {
@@ -40,7 +40,7 @@ namespace Zune.HD.Engine
         public static Texture2D GetTexture(string name)
         {
             // Throws KeyNotFoundException for an unknown name.
-            return texts[name];
+            return textures[name];
         }
     }
 }
