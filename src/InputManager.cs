@@ -69,16 +69,15 @@ namespace Zune.HD.Engine
                 SpriteFont font = Engine.DebugFont;
 
                 // Half the text size, so the label is centred on the finger.
-                Vector2 tpos = ((font.MeasureString(f)) / 2);
+                Vector2 tpos = font.MeasureString(f) / 2;
 
                 sb.DrawString(font, f, t.Position - tpos, Settings.TouchDebugColor);
                 tcount++;
             }
 
-            var tt = touch.TotalTouches;
             // These keys are overwritten each frame, so they do not pile up. Because they are
             // written after DrawDebugInfo runs, the values on screen are one frame old.
-            Engine.DebugText["Total Touches"] = tt;
+            Engine.DebugText["Total Touches"] = touch.TotalTouches;
 
             var acc = accel.Acceleration;
             Engine.DebugText["Accelerometer"] = (acc.X + ":" + acc.Y + ":" + acc.Z);

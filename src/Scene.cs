@@ -266,7 +266,6 @@ namespace Zune.HD.Engine
 
             for (int i = 0; i < nodecount; i++)
             {
-                string nm = names[i];
                 // The textures must already be in TextureManager, or building the node throws.
                 Node n = new Node(textureNames[i]);
 
@@ -274,7 +273,7 @@ namespace Zune.HD.Engine
                 n.Scale = scales[i];
 
                 // AddNode may give the node a suffixed name if the name is already taken.
-                AddNode(nm, n);
+                AddNode(names[i], n);
             }
 
             br.Close();
