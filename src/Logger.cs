@@ -7,7 +7,7 @@ namespace Zune.HD.Engine
         public static void Write(string content)
         {
             // The content is passed as an argument, so a brace inside it is written as it is.
-            System.Diagnostics.Debug.WriteLine(string.Format("{0}{1}{2} : {3}", "[", DateTime.Now, "]", content));
+            System.Diagnostics.Debug.WriteLine(string.Format("[{0}] : {1}", DateTime.Now, content));
         }
     }
 }
